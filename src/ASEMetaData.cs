@@ -240,15 +240,15 @@ public class ASEMetaData : ISQLMetaData
 			// any matching flag admits an index; with no recognised flag no type filter is added.
 			StringBuilder sbOpenBr = new StringBuilder();
 
-			// A unique request matches indexes whose status bit 2 is clear, and a secondary
-			// request matches those where it is set, so asking for both removes the filter on that
-			// bit.
+			// A unique request matches indexes whose status bit 2 is set, as ASE marks unique
+			// indexes, and a secondary request matches those where it is clear, so asking for both
+			// removes the filter on that bit.
 			if ((uIndexType & IndexType.itUnique) > 0)
-				sbOpenBr.Append("(si.status & 2)=0 ");
+				sbOpenBr.Append("(si.status & 2)!=0 ");
 
 			if ((uIndexType & IndexType.itSecondary) > 0)
-				sbOpenBr.Append((sbOpenBr.Length > 0) ? "or (si.status & 2)!=0 " :
-					"(si.status & 2)!=0 ");
+				sbOpenBr.Append((sbOpenBr.Length > 0) ? "or (si.status & 2)=0 " :
+					"(si.status & 2)=0 ");
 
 			if ((uIndexType & IndexType.itPrimary) > 0)
 				sbOpenBr.Append((sbOpenBr.Length > 0) ? "or (si.status & 2048)!=0 " :

@@ -180,7 +180,7 @@ public class SqlEngine : IDisposable
                 error.Before = results;
                 throw;
             }
-            catch (Exception error) when (error is SqliteException or FormatException or InvalidCastException or OverflowException)
+            catch (Exception error) when (error is not SqlError)
             {
                 string message = Regex.Replace(error.Message, @"^SQLite Error \d+: '(.*)'\.$", "$1", RegexOptions.Singleline);
                 throw new SqlError(message.Contains("syntax error") ? 102 : 208, (byte)(message.Contains("syntax error") ? 15 : 16), message) { Before = results };
@@ -267,7 +267,9 @@ public class SqlEngine : IDisposable
             AseType type = null;
             if (origins[i].Table != null)
                 type = DeclaredType(Scalar("select type from pragma_table_info($a) where name = $b", origins[i].Table, origins[i].Column) as string);
-            columns.Add(Column.For(names[i], type, rows.Select(r => r[i])));
+            // An expression without a name of its own has an empty one, as on ASE.
+            string name = Regex.IsMatch(names[i], @"^\w{1,255}$") ? names[i] : "";
+            columns.Add(Column.For(name, type, rows.Select(r => r[i])));
         }
         return new Result { Columns = columns, Rows = rows, Count = rows.Count };
     }
