@@ -72,6 +72,7 @@ public static class Dialect
     public static string Rewrite(string sql, string version, int spid)
     {
         var result = new StringBuilder();
+        bool where = false;
         foreach (var (text, quoted) in Pieces(sql))
         {
             if (quoted)
@@ -86,7 +87,13 @@ public static class Dialect
             // convert(type, x) takes the type name as a string.
             code = Regex.Replace(code, @"\bconvert\s*\(\s*([a-z]+(?:\s*\([\d,\s]*\))?)\s*,", "convert('$1',", RegexOptions.IgnoreCase);
             code = Regex.Replace(code, @"\b0x([0-9a-f]*)\b", m => "X'" + (m.Groups[1].Length % 2 == 1 ? "0" : "") + m.Groups[1].Value + "'", RegexOptions.IgnoreCase);
-            result.Append(code);
+            // In a condition, = NULL matches a null as on ASE, and != NULL a value.
+            var keyword = Regex.Match(code, @"\bwhere\b", RegexOptions.IgnoreCase);
+            int from = where ? 0 : keyword.Success ? keyword.Index : code.Length;
+            where |= keyword.Success;
+            string condition = Regex.Replace(code[from..], @"(!=|<>)\s*null\b", "is not null", RegexOptions.IgnoreCase);
+            condition = Regex.Replace(condition, @"(?<![<>!])=\s*null\b", "is null", RegexOptions.IgnoreCase);
+            result.Append(code[..from]).Append(condition);
         }
         return result.ToString();
     }

@@ -17,6 +17,53 @@ namespace Borland.Data
     public enum BdpUpdateMode
     {
     }
+
+    // The host's command as the resolver fills it and GetSchemaTable reads it: its text and its
+    // parameters. Running it is the host's part, which is not rebuilt here.
+    public class BdpCommand : IDbCommand
+    {
+        private readonly BdpParameterCollection parameters = new BdpParameterCollection();
+
+        public string CommandText { get; set; }
+        public CommandType CommandType { get; set; } = CommandType.Text;
+        public IDataParameterCollection Parameters => parameters;
+        public IDbDataParameter CreateParameter() => new BdpParameter();
+
+        public IDbConnection Connection { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public IDbTransaction Transaction { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public int CommandTimeout { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public UpdateRowSource UpdatedRowSource { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public void Cancel() => throw new NotSupportedException();
+        public void Prepare() => throw new NotSupportedException();
+        public int ExecuteNonQuery() => throw new NotSupportedException();
+        public IDataReader ExecuteReader() => throw new NotSupportedException();
+        public IDataReader ExecuteReader(CommandBehavior behavior) => throw new NotSupportedException();
+        public object ExecuteScalar() => throw new NotSupportedException();
+        public void Dispose() { }
+    }
+
+    public class BdpParameter : IDbDataParameter
+    {
+        public string ParameterName { get; set; }
+        public string SourceColumn { get; set; }
+        public DataRowVersion SourceVersion { get; set; }
+        public object Value { get; set; }
+        public int Size { get; set; }
+        public byte Precision { get; set; }
+        public byte Scale { get; set; }
+
+        public DbType DbType { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public ParameterDirection Direction { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public bool IsNullable => throw new NotSupportedException();
+    }
+
+    public class BdpParameterCollection : System.Collections.ArrayList, IDataParameterCollection
+    {
+        public object this[string parameterName] { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+        public bool Contains(string parameterName) => throw new NotSupportedException();
+        public int IndexOf(string parameterName) => throw new NotSupportedException();
+        public void RemoveAt(string parameterName) => throw new NotSupportedException();
+    }
 }
 
 namespace Borland.Data.Common
@@ -85,6 +132,7 @@ namespace Borland.Data.Common
     public interface ISQLCommand
     {
         int Prepare(string sql, short options);
+        int SetParameter(int index, object value);
         int Execute(out ISQLCursor cursor, ref short columnCount);
         int GetRowsAffected(ref int rows);
         int GetErrorMessage(ref StringBuilder message);
@@ -275,7 +323,7 @@ namespace Borland.Data.Schema
         {
             var match = System.Text.RegularExpressions.Regex.Match(commandText, @"\bfrom\s+([\w.""]+)",
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            return match.Success ? match.Groups[1].Value.Trim('"') : commandText;
+            return match.Success ? match.Groups[1].Value.Split('.')[^1].Trim('"') : commandText;
         }
 
         public static bool IsProjectedColumn(IDataReader reader, string columnName)

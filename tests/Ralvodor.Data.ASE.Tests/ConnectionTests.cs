@@ -11,7 +11,7 @@ public class ConnectionTests(ServerFixture server)
     public void ConnectSwitchesToTheDatabaseAndDisconnects()
     {
         var connection = server.NewDatabase();
-        Assert.Equal("db" , Utils.GetStringProperty(connection, "select db_name()")[..2]);
+        Assert.StartsWith("db", Utils.GetStringProperty(connection, "select db_name()"));
         Assert.Equal(BdpErrorCode.Success, connection.Disconnect());
     }
 
