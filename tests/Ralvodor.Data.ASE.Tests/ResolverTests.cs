@@ -79,6 +79,8 @@ public class ResolverTests(ServerFixture server)
         cursor.Release();
         select.Release();
         Assert.Equal(1, Run(connection, "delete from t where name = ? and id = ?", new object[] { "it's", 1 }));
+        // A ? inside quotes is text, not a marker.
+        Assert.Equal("why?", Query(connection, "select 'why?'")[0][0]);
         connection.Disconnect();
     }
 
