@@ -31,7 +31,6 @@ public class SqlError : Exception
 public class SqlEngine : IDisposable
 {
     private const string Version = "Adaptive Server Enterprise stand-in/1.0/SQLite";
-    private static readonly string[] CatalogTables = ["sysusers", "systypes", "ase_procs", "ase_procparams"];
 
     private static int sessions;
     private readonly int spid = Interlocked.Increment(ref sessions);

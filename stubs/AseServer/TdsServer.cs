@@ -221,7 +221,7 @@ internal class TdsSession
             w.Write((byte)0);
         }
         w.Flush();
-        Token(RowFormatToken, format.ToArray(), false);
+        Token(RowFormatToken, format.ToArray());
 
         var row = new BinaryWriter(reply);
         foreach (var values in result.Rows)
@@ -233,14 +233,11 @@ internal class TdsSession
         row.Flush();
     }
 
-    private void Token(byte token, byte[] body, bool wideLength)
+    private void Token(byte token, byte[] body)
     {
         reply.WriteByte(token);
         var w = new BinaryWriter(reply);
-        if (wideLength)
-            w.Write(body.Length);
-        else
-            w.Write((ushort)body.Length);
+        w.Write((ushort)body.Length);
         w.Write(body);
         w.Flush();
     }
@@ -255,7 +252,7 @@ internal class TdsSession
             body.WriteByte((byte)bytes.Length);
             body.Write(bytes);
         }
-        Token(EnvChangeToken, body.ToArray(), false);
+        Token(EnvChangeToken, body.ToArray());
     }
 
     private void LoginAck(byte status)
@@ -267,7 +264,7 @@ internal class TdsSession
         body.WriteByte((byte)name.Length);
         body.Write(name);
         body.Write([15, 0, 0, 0]);
-        Token(LoginAckToken, body.ToArray(), false);
+        Token(LoginAckToken, body.ToArray());
     }
 
     private void DynamicAck(string id)
@@ -278,7 +275,7 @@ internal class TdsSession
         byte[] bytes = Encoding.UTF8.GetBytes(id);
         body.WriteByte((byte)bytes.Length);
         body.Write(bytes);
-        Token(DynamicToken, body.ToArray(), false);
+        Token(DynamicToken, body.ToArray());
     }
 
     private void Message(int number, byte severity, string text)
@@ -301,7 +298,7 @@ internal class TdsSession
         w.Write((byte)0);
         w.Write((ushort)1);
         w.Flush();
-        Token(EedToken, body.ToArray(), false);
+        Token(EedToken, body.ToArray());
     }
 
     private void Done(ushort status, int count)
