@@ -81,8 +81,6 @@ public class Column
                 case 63 or 55:
                     return new Column { Name = name, Type = (byte)(type.Type == 63 ? 108 : 106), Length = type.Length,
                         Precision = (byte)type.Precision, Scale = (byte)type.Scale };
-                case 60 or 122:
-                    return new Column { Name = name, Type = 110, Length = type.Length };
                 case 61 or 58:
                     return new Column { Name = name, Type = 111, Length = type.Length };
                 case 49:
@@ -216,22 +214,6 @@ public class Column
                 w.Write((byte)(scaled.Sign < 0 ? 1 : 0));
                 w.Write(new byte[Length - 1 - magnitude.Length]);
                 w.Write(magnitude);
-                break;
-            case 110:
-                if (!TryNumber(value, out decimal money))
-                {
-                    w.Write((byte)0);
-                    break;
-                }
-                long units = (long)Math.Round(money * 10000);
-                w.Write((byte)Length);
-                if (Length == 4)
-                    w.Write((int)units);
-                else
-                {
-                    w.Write((int)(units >> 32));
-                    w.Write((uint)units);
-                }
                 break;
             case 111 or 123 or 147:
                 DateTime? date = ParseDate(value);

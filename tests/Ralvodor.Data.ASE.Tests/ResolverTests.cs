@@ -11,25 +11,9 @@ namespace Ralvodor.Data.ASE.Tests;
 [Collection("server")]
 public class ResolverTests(ServerFixture server)
 {
-    // Runs SQL with ? markers and their values, as the host does.
-    private static int Run(ASEConnection connection, string sql, IEnumerable<object> values)
-    {
-        ISQLCommand command = connection.GetSQLCommand();
-        ISQLCursor cursor;
-        short columns = 0;
-        int rows = 0;
-        Assert.Equal(BdpErrorCode.Success, command.Prepare(sql, 0));
-        int index = 0;
-        foreach (object value in values)
-            command.SetParameter(index++, value);
-        Assert.Equal(BdpErrorCode.Success, command.Execute(out cursor, ref columns));
-        command.GetRowsAffected(ref rows);
-        command.Release();
-        return rows;
-    }
-
+    // Runs the resolver's statement with its parameters' values, as the host does.
     private static int Run(ASEConnection connection, string sql, IDbCommand command) =>
-        Run(connection, sql, command.Parameters.Cast<IDataParameter>().Select(p => p.Value));
+        Exec(connection, sql, command.Parameters.Cast<IDataParameter>().Select(p => p.Value).ToArray());
 
     // The result of a select, read through the cursor, as the reader the host hands GetSchemaTable.
     private static IDataReader Reader(ASEConnection connection, string sql)
@@ -58,10 +42,8 @@ public class ResolverTests(ServerFixture server)
         Exec(connection, "create table t (id int, name varchar(20) null, price numeric(10,2) null, d datetime null, " +
             "f float null, b varbinary(4) null)");
         var stamp = new DateTime(2024, 1, 31, 10, 11, 12);
-        Assert.Equal(1, Run(connection, "insert into t values (?, ?, ?, ?, ?, ?)",
-            new object[] { 1, "it's", 12.34m, stamp, 1.5, new byte[] { 1, 2 } }));
-        Assert.Equal(1, Run(connection, "insert into t values (?, ?, ?, ?, ?, ?)",
-            new object[] { 2, null, DBNull.Value, null, null, null }));
+        Assert.Equal(1, Exec(connection, "insert into t values (?, ?, ?, ?, ?, ?)", 1, "it's", 12.34m, stamp, 1.5, new byte[] { 1, 2 }));
+        Assert.Equal(1, Exec(connection, "insert into t values (?, ?, ?, ?, ?, ?)", 2, null, DBNull.Value, null, null, null));
 
         var rows = Query(connection, "select id, name, price, f, b from t order by id");
         Assert.Equal(new[] { "1", "it's", "12.34", "1.5", "0102" }, rows[0]);
@@ -78,7 +60,7 @@ public class ResolverTests(ServerFixture server)
         Assert.Equal(stamp, read);
         cursor.Release();
         select.Release();
-        Assert.Equal(1, Run(connection, "delete from t where name = ? and id = ?", new object[] { "it's", 1 }));
+        Assert.Equal(1, Exec(connection, "delete from t where name = ? and id = ?", "it's", 1));
         // A ? inside quotes is text, not a marker.
         Assert.Equal("why?", Query(connection, "select 'why?'")[0][0]);
         connection.Disconnect();

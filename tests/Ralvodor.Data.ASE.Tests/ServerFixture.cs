@@ -32,13 +32,16 @@ public class ServerFixture : IDisposable
         return connection;
     }
 
-    public static int Exec(ASEConnection connection, string sql)
+    // Runs a statement, with the values of its ? markers; returns the rows it affected.
+    public static int Exec(ASEConnection connection, string sql, params object[] values)
     {
         ISQLCommand command = connection.GetSQLCommand();
         ISQLCursor cursor;
         short columns = 0;
         int rows = 0;
         Assert.Equal(BdpErrorCode.Success, command.Prepare(sql, 0));
+        for (int i = 0; i < values.Length; i++)
+            command.SetParameter(i, values[i]);
         Assert.Equal(BdpErrorCode.Success, command.Execute(out cursor, ref columns));
         command.GetRowsAffected(ref rows);
         command.Release();
