@@ -173,14 +173,10 @@ namespace Ralvodor.Data.ASE
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 400)]
             public string name;
             public int namelen;
-            /// <summary>
-            /// Unlike the CS_SERVERMSG sqlstate, this byte array is marked as an inline string
-            /// rather than an inline array; the declared type and the marshal kind differ.
-            /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]	// CS_TS_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]	// CS_TS_SIZE
             public byte[] timestamp;
             public int timestamplen;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]	// CS_TP_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]	// CS_TP_SIZE
             public byte[] textptr;
             public int textptrlen;
         };
@@ -383,7 +379,7 @@ namespace Ralvodor.Data.ASE
                 /// after marshalling.
                 /// </summary>
                 private int sqlerrml;
-                [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+                [MarshalAs(UnmanagedType.ByValArray, SizeConst = 256)]
                 private char[] sqlerrmc;
             }
         }

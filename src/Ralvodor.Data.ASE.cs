@@ -69,7 +69,12 @@ namespace Ralvodor.Data.ASE
 
                 ISQLCursor cursor;
                 short type = 0;
-                if (cmd.Execute(out cursor, ref type) != ASEErrorCode.Success)
+                int result = cmd.Execute(out cursor, ref type);
+                if (cursor != null)
+                {
+                    cursor.Release();
+                }
+                if (result != ASEErrorCode.Success)
                 {
                     return ASEErrorCode.Fail;
                 }
@@ -86,7 +91,7 @@ namespace Ralvodor.Data.ASE
 
         /// <summary>
         /// Returns the first column of the first row as text, or an empty string when the query
-        /// yields no rows; the Prepare and Execute results are not checked.
+        /// yields no rows or fails.
         /// </summary>
         public static string GetStringProperty(ISQLConnection connection, string sql)
         {
@@ -96,17 +101,23 @@ namespace Ralvodor.Data.ASE
             StringBuilder buf = new StringBuilder();
             int numBytes = 0;
 
-            cmd.Prepare(sql, (short)PrepareOptions.ForwardOnly);
-            cmd.Execute(out cursor, ref cursorType);
-            if (cursor.Next() == BdpErrorCode.Success)
+            try
             {
-                cursor.GetString(0, ref buf, ref numBytes);
+                if (cmd.Prepare(sql, (short)PrepareOptions.ForwardOnly) == BdpErrorCode.Success &&
+                    cmd.Execute(out cursor, ref cursorType) == BdpErrorCode.Success &&
+                    cursor != null && cursor.Next() == BdpErrorCode.Success)
+                {
+                    cursor.GetString(0, ref buf, ref numBytes);
+                }
             }
-
-            // Not in a finally block, so an exception from Next or GetString leaves both cursor
-            // and command unreleased.
-            cursor.Release();
-            cmd.Release();
+            finally
+            {
+                if (cursor != null)
+                {
+                    cursor.Release();
+                }
+                cmd.Release();
+            }
 
             return buf.ToString();
         }

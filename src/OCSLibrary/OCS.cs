@@ -1074,7 +1074,7 @@ namespace Ralvodor.Data.ASE.OCSLibrary
         /// by default.
         /// </summary>
         [DllImport(@"libcs")]
-        public static extern unsafe int cs_strbuild(IntPtr context, string buf, int buflen, int* outlen, string text, int textlen, ref object optional);
+        public static extern unsafe int cs_strbuild(IntPtr context, System.Text.StringBuilder buf, int buflen, int* outlen, string text, int textlen, ref object optional);
 
         [DllImport(@"libcs")]
         public static extern unsafe int cs_strcmp(IntPtr context, void* locale, int type, string str1, int len1, string str2, int len2, int* result);

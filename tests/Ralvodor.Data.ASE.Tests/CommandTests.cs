@@ -33,6 +33,7 @@ public class CommandTests(ServerFixture server)
         command.GetErrorMessage(ref message);
         Assert.Contains("syntax error", message.ToString());
         Assert.Equal(ASEErrorCode.Fail, Utils.ExecuteImmediate(connection, "selec 1"));
+        Assert.Equal("", Utils.GetStringProperty(connection, "selec 1"));
         command.Release();
 
         // The connection goes on working after the failure.

@@ -1,5 +1,6 @@
 using System.Text;
 using Borland.Data.Common;
+using Ralvodor.Data.ASE.OCSLibrary;
 using Xunit;
 using static Ralvodor.Data.ASE.Tests.ServerFixture;
 
@@ -83,6 +84,10 @@ public class CursorTests(ServerFixture server)
         cursor.GetBlob(7, ref blob, ref length);
         Assert.Equal(3L, blobSize);
         Assert.Equal(new byte[] { 0xAB, 0xCD, 0xEF }, blob);
+        // The image column's I/O descriptor passes to and from ct-lib.
+        var io = new OCSLibrary.CS_IODESC();
+        Assert.Equal(OCS.CS_SUCCEED, OCS.ct_data_info(((ASECommand)command).command, OCS.CS_GET, 8, ref io));
+        Assert.Equal((3, 16), (io.total_txtlen, io.textptrlen));
         cursor.GetBlob(8, ref blob, ref length);
         Assert.Equal(new byte[] { 1, 2 }, blob);
         cursor.GetIsNull(9, ref isNull);
