@@ -135,11 +135,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtCol = BdpMetaDataHelper.CreateColumnTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 		int lRowCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		// Each row is read column by column in the exact order of the select list above, so a new
 		// or moved select expression must be matched by a change in the reader indices here.
@@ -272,11 +272,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtInd = BdpMetaDataHelper.CreateIndexTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 		int lRowCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		while (pCursor.Next() == (Int16) CommandResultType.Success)
 		{
@@ -402,11 +402,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtObj = BdpMetaDataHelper.CreateObjectTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
-		int cAffectedRows = 0;
+		Int16 columnCount = 0;
+		int lRowCount = 0;
 
 		pStmt.Prepare(pTextBuilder.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		while (pCursor.Next() == (Int16) CommandResultType.Success)
 		{
@@ -418,7 +418,7 @@ public class ASEMetaData : ISQLMetaData
 			pCursor.GetString(1, ref sbObjectName, ref lRc);
 
 			DataRow rowObj = dtObj.NewRow();
-			rowObj["RecNo"] = ++cAffectedRows;
+			rowObj["RecNo"] = ++lRowCount;
 			// An owner that is empty or only blanks becomes null, while a non-blank owner is
 			// stored without trimming.
 			rowObj["SchemaName"] = sbOwner.ToString().Trim().Length > 0 ? sbOwner.ToString() : null;
@@ -516,11 +516,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtParam = BdpMetaDataHelper.CreateProcedureParamsTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 		int lRowCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		while (pCursor.Next() == (Int16) CommandResultType.Success)
 		{
@@ -617,11 +617,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtProc = BdpMetaDataHelper.CreateProcedureTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 		int lRowCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		while (pCursor.Next() == (Int16) CommandResultType.Success)
 		{
@@ -760,10 +760,8 @@ public class ASEMetaData : ISQLMetaData
 	{
 		// Any flag outside table, view and synonym makes the masked value differ from the input
 		// and is rejected, as is a value with no flags at all.
-		TableType eMaskedType = eTable;
-
 		// -- See if the caller specified an invalid table type
-		eMaskedType = eTable & (TableType.ttTable | TableType.ttView |
+		TableType eMaskedType = eTable & (TableType.ttTable | TableType.ttView |
 			TableType.ttSynonym);
 
 		if (eMaskedType != eTable || eMaskedType == 0)
@@ -777,18 +775,18 @@ public class ASEMetaData : ISQLMetaData
 			);
 
 		// Builds the list of sysobjects types to match, for example table plus view gives 'U','V'.
-		StringBuilder sbColType = new StringBuilder();
+		StringBuilder sbObjType = new StringBuilder();
 		if ((eMaskedType & TableType.ttTable) > 0)
-			sbColType.Append("'U'");
+			sbObjType.Append("'U'");
 
 		if ((eMaskedType & TableType.ttView) > 0)
-			sbColType.Append((sbColType.Length > 0) ? ",'V'" : "'V'");
+			sbObjType.Append((sbObjType.Length > 0) ? ",'V'" : "'V'");
 
 		if ((eMaskedType & TableType.ttSynonym) > 0)
-			sbColType.Append((sbColType.Length > 0) ? ",'S'" : "'S'");
+			sbObjType.Append((sbObjType.Length > 0) ? ",'S'" : "'S'");
 
 		// -- Beginning of the where clause
-		sbQuery.AppendFormat("where so.type in ({0}) ", sbColType.ToString());
+		sbQuery.AppendFormat("where so.type in ({0}) ", sbObjType.ToString());
 
 		// -- Match the table name
 		if (szTableName != null && szTableName.Length > 0)
@@ -807,11 +805,11 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtTable = BdpMetaDataHelper.CreateTableTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 		int lRowCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		while (pCursor.Next() == (Int16) CommandResultType.Success)
 		{
@@ -970,10 +968,10 @@ public class ASEMetaData : ISQLMetaData
 		DataTable dtSchemaTable = BdpMetaDataHelper.CreateSchemaTable();
 		ISQLCommand pStmt = new ASECommand(connection);
 		ISQLCursor pCursor = null;
-		Int16 ul0 = 0;
+		Int16 columnCount = 0;
 
 		pStmt.Prepare(sbQuery.ToString(), 0);
-		pStmt.Execute(out pCursor,  ref ul0);
+		pStmt.Execute(out pCursor,  ref columnCount);
 
 		// Columns of the table that are not in the reader's result are skipped, so ordinals keep
 		// the table's column positions and may have gaps.

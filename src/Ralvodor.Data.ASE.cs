@@ -68,8 +68,8 @@ namespace Ralvodor.Data.ASE
                 }
 
                 ISQLCursor cursor;
-                short type = 0;
-                int result = cmd.Execute(out cursor, ref type);
+                short columnCount = 0;
+                int result = cmd.Execute(out cursor, ref columnCount);
                 if (cursor != null)
                 {
                     cursor.Release();
@@ -97,14 +97,14 @@ namespace Ralvodor.Data.ASE
         {
             ISQLCommand cmd = connection.GetSQLCommand();
             ISQLCursor cursor = null;
-            short cursorType = 0;
+            short columnCount = 0;
             StringBuilder buf = new StringBuilder();
             int numBytes = 0;
 
             try
             {
                 if (cmd.Prepare(sql, (short)PrepareOptions.ForwardOnly) == BdpErrorCode.Success &&
-                    cmd.Execute(out cursor, ref cursorType) == BdpErrorCode.Success &&
+                    cmd.Execute(out cursor, ref columnCount) == BdpErrorCode.Success &&
                     cursor != null && cursor.Next() == BdpErrorCode.Success)
                 {
                     cursor.GetString(0, ref buf, ref numBytes);
