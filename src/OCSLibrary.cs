@@ -40,14 +40,14 @@ namespace Ralvodor.Data.ASE
             /// Fixed inline buffer; field order and sizes must match the native layout exactly, or
             /// every later field is read at the wrong offset.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string origname;
             public int orignlen;
             public int tablenum;
             /// <summary>
-            /// Inline buffer of 400 characters, sized as 100 times 4.
+            /// Inline buffer of 400 characters.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 100 * 4)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_OBJ_NAME)]
             public string tablename;
             public int tabnlen;
     }
@@ -57,7 +57,7 @@ namespace Ralvodor.Data.ASE
              /// <summary>
              /// Capability bitmask kept as raw bytes; bits are read by position, never as text.
              /// </summary>
-             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]	// CS_CAP_SIZE
+             [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_CAP_ARRAYLEN)]
             public byte[] mask; // CS_BYTE
         }
 
@@ -65,18 +65,18 @@ namespace Ralvodor.Data.ASE
         {
             public int severity;
             public int msgnumber;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]	// CS_MAX_MSG
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_MSG)]
             public string msgstring;
             public int msgstringlen;
             public int osnumber;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]	// CS_MAX_MSG
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_MSG)]
             public string osstring;
             public int osstringlen;
             public int status;
             /// <summary>
             /// SQLSTATE is kept as raw bytes; sqlstatelen gives how many of the 8 are valid.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]	// CS_SQLSTATE_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_SQLSTATE_SIZE)]
             public byte[] sqlstate;
             public int sqlstatelen;
         }
@@ -87,7 +87,7 @@ namespace Ralvodor.Data.ASE
         /// </summary>
         public struct CS_DATAFMT
         {
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string name;
             public int namelen;
             public int datatype;
@@ -170,13 +170,13 @@ namespace Ralvodor.Data.ASE
             public int total_txtlen;
             public int offset;
             public int log_on_update;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 400)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_OBJ_NAME)]
             public string name;
             public int namelen;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]	// CS_TS_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_TS_SIZE)]
             public byte[] timestamp;
             public int timestamplen;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]	// CS_TP_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_TP_SIZE)]
             public byte[] textptr;
             public int textptrlen;
         };
@@ -201,10 +201,9 @@ namespace Ralvodor.Data.ASE
             public byte precision;
             public byte scale;
             /// <summary>
-            /// Digits are held as raw bytes in a fixed 33-byte array, sized as the comment on the
-            /// attribute names it.
+            /// Digits are held as raw bytes in a fixed 33-byte array.
             /// </summary>
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 33)]	// CS_MAX_PREC
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_MAX_NUMLEN)]
             public byte[] array;
         }
 
@@ -226,10 +225,10 @@ namespace Ralvodor.Data.ASE
             public int thinkexists;
             // Represents CS_DS_* - object types for Dir services
             public int object_type;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string last_name;
             public int lnlen;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string first_name;
             public int fnlen;
             // OSF characters indicating the CS_DS_ILIBNAME.  
@@ -253,18 +252,18 @@ namespace Ralvodor.Data.ASE
             public int msgnumber;
             public int state;
             public int severity;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1024)]	// CS_MAX_MSG
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_MSG)]
             public string text;
             public int textlen;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string svrname;
             public int svrnlen;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]	// CS_MAX_NAME
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = OCS.CS_MAX_NAME)]
             public string proc;
             public int proclen;
             public int line;
             public int status;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]	// CS_SQLSTATE_SIZE
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = OCS.CS_SQLSTATE_SIZE)]
             public byte[] sqlstate;
             public int sqlstatelen;
         }

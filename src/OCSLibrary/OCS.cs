@@ -1313,7 +1313,7 @@ namespace Ralvodor.Data.ASE.OCSLibrary
         /// </summary>
         public static int CS_CAP_IDX(int B)
         {
-            return ((16 - (B / 8)) - 1);
+            return ((CS_CAP_ARRAYLEN - (B / 8)) - 1);
         }
 
         /// <summary>
@@ -1325,8 +1325,8 @@ namespace Ralvodor.Data.ASE.OCSLibrary
         /// </summary>
         public static int CS_TST_CAPMASK(CS_CAP_TYPE M, int B)
         {
-            // (sbyte)1u is just 1. The shift count B % 8 is 0..7 for non-negative B.
-            if ((M.mask[CS_CAP_IDX(B)] & (byte)(((sbyte)1u) << (B % 8))) > 0)
+            // The shift count B % 8 is 0..7 for non-negative B.
+            if ((M.mask[CS_CAP_IDX(B)] & (byte)(1 << (B % 8))) > 0)
             {
                 return 1;
             }
