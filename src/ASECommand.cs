@@ -98,7 +98,6 @@ namespace Ralvodor.Data.ASE
         {
             OCSLibrary.CS_DATAFMT format = new OCSLibrary.CS_DATAFMT();
             format.status = OCS.CS_INPUTVALUE;
-            format.namelen = 0;
             byte[] data;
             switch (value)
             {
@@ -148,6 +147,9 @@ namespace Ralvodor.Data.ASE
             }
         }
 
+        // A CS_NUMERIC's size: precision, scale and the digits.
+        private const int NumericSize = 2 + OCS.CS_MAX_NUMLEN;
+
         // A decimal goes as a ct-lib numeric, converted from its text by cs_convert.
         private unsafe int SendDecimal(decimal number)
         {
@@ -159,16 +161,16 @@ namespace Ralvodor.Data.ASE
             numeric.datatype = OCS.CS_NUMERIC_TYPE;
             numeric.status = OCS.CS_INPUTVALUE;
             numeric.precision = 38;
-            numeric.scale = (number.Scale);
-            numeric.maxlength = 35;
-            byte* data = stackalloc byte[35];
+            numeric.scale = number.Scale;
+            numeric.maxlength = NumericSize;
+            byte* data = stackalloc byte[NumericSize];
             int length = 0;
             fixed (byte* p = text)
             {
                 Utils.Check(OCS.cs_convert(connection.context, ref source, p, ref numeric, data, &length));
             }
 
-            return OCS.ct_param(command, ref numeric, data, 35, 0);
+            return OCS.ct_param(command, ref numeric, data, NumericSize, 0);
         }
 
         // Frees the dynamic statement of the previous Prepare.
